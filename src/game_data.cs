@@ -115,6 +115,7 @@ public class game_data {
 	}
 	public void game_cube_off() {
 		cube_on = false;
+		options_on = false;
 		cubo.gameObject.SetActive(false);
 		clock.gameObject.SetActive(false);
 		victory.gameObject.SetActive(false);
