@@ -29,7 +29,7 @@ namespace UnionAssets.FLE {
 			if (listeners.TryGetValue(name, out var list)) list.Remove(handler);
 		}
 
-		public void dispatch(string name, object data) {
+		protected void dispatch(string name, object data) {
 			if (!listeners.TryGetValue(name, out var list)) return;
 			foreach (var handler in list.ToArray()) handler(new CEvent(name, data, this));
 		}

@@ -14,7 +14,6 @@ namespace UnityEngine {
 
 	public enum RuntimePlatform {
 		LinuxPlayer,
-		WindowsPlayer,
 		IPhonePlayer,
 		Android,
 	}

@@ -20,9 +20,6 @@ namespace UnityEngine {
 				go.transform.parent = null;
 				Engine.roots.Remove(go.transform);
 				go.mark_destroyed();
-			} else if (o is Component c) {
-				c.gameObject.components.Remove(c);
-				c.destroyed = true;
 			}
 		}
 	}
@@ -153,9 +150,6 @@ namespace UnityEngine {
 		public Vector3 lossyScale {
 			get { return _parent == null ? localScale : Vector3.Scale(localScale, _parent.lossyScale); }
 		}
-
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		/// <summary>A direct child by name, active or not.</summary>
 		public Transform FindChild(string name) { return children.FirstOrDefault(c => c.gameObject.name == name); }
