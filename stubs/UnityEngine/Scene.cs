@@ -17,9 +17,8 @@ namespace UnityEngine {
 
 		public static void Destroy(Object o) {
 			if (o is GameObject go) {
-				go.transform.parent = null;
-				Engine.roots.Remove(go.transform);
 				go.mark_destroyed();
+				go.transform.parent = null;
 			}
 		}
 	}
