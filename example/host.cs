@@ -175,13 +175,15 @@ public static class host {
 			bt.down = (b == 3);
 		}
 
-		// Three faces of 6×6 cells: two side by side above, one below.
-		Transform cubo = add(game.transform, "cubo", 0, 0, 1, 1).transform;
+		// Three faces of 6×6 cells: two side by side above, one below. cubo's scale is
+		// game_data.cube_scale (game sets it times the zoom), and its cells lie in its units.
+		Vector3 cube_scale = new Vector3(8.4765f, 9.7f, 1.0f);
+		Transform cubo = add(game.transform, "cubo", 0, 0, cube_scale.x, cube_scale.y).transform;
 		float[] face_x = { -1.45f, 1.45f, 0 };
 		float[] face_y = { 1.5f, 1.5f, -1.1f };
 		for (int i = 0; i < 108; i++) {
 			int f = i / 36, r = (i % 36) / 6, c = i % 6;
-			GameObject cl = button(cubo, "cell_" + i, face_x[f] + (c - 2.5f) * 0.4f, face_y[f] - (r - 2.5f) * 0.4f, 0.38f, 0.38f);
+			GameObject cl = button(cubo, "cell_" + i, (face_x[f] + (c - 2.5f) * 0.4f) / cube_scale.x, (face_y[f] - (r - 2.5f) * 0.4f) / cube_scale.y, 0.38f / cube_scale.x, 0.38f / cube_scale.y);
 			cl.AddComponent<cell>().index = i;
 		}
 

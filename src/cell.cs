@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// One of the 108 cells of the board. A click selects it (in focus mode also the quarter hit);
-/// its text shows the number, or the notes where bits has 8.
+/// its text shows the number, or the notes where bits has 8. While the how-to page shows, it
+/// shows that page's example and a click selects nothing.
 /// </summary>
 public class cell : MonoBehaviour {
 
@@ -38,17 +39,17 @@ public class cell : MonoBehaviour {
 	}
 
 	void Update () {
-		cell_data cd = _gamedata.current_cells[index];
+		cell_data cd = _gamedata.instructions ? _gamedata.instructions_cells[index] : _gamedata.current_cells[index];
 
-		// The digit buttons' guards; a given clue can't be selected.
-		if ( _input.get_click(0) && _gamedata.press_over==-1 && _gamedata.big_press_over==-1 && _gamedata.options_on == false && _gamedata.enter_time <= 0.0f && (cd.bits & 1) == 0) {
+		// The digit buttons' guards; a given clue can't be selected, nor a cell of the how-to example.
+		if ( _input.get_click(0) && _gamedata.press_over==-1 && _gamedata.big_press_over==-1 && _gamedata.options_on == false && _gamedata.enter_time <= 0.0f && (cd.bits & 1) == 0 && !_gamedata.instructions) {
 			Vector2 pos = _input.get_click_pos();
 
 			Vector3 plahp = Camera.main.ScreenToWorldPoint ( new Vector3(pos.x,pos.y,0) );
 			plahp.x -= transform.position.x;
 			plahp.y -= transform.position.y;
 
-			if ( Mathf.Abs(plahp.x) < transform.localScale.x/2f && Mathf.Abs(plahp.y) < transform.localScale.y/2f ) {
+			if ( Mathf.Abs(plahp.x) < transform.lossyScale.x/2f && Mathf.Abs(plahp.y) < transform.lossyScale.y/2f ) {
 				_gamedata.selected_cell = index;
 				_gamedata._sel_cell = this;
 				if (_gamedata.focus_mode) {
