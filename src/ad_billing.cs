@@ -7,6 +7,7 @@ public class ad_billing : MonoBehaviour {
     private static string[] strings;
     private static bool _isInited = false;
     private static Dictionary<string, int> su;
+    private string purchase_after_consume;
 	void Awake () {
 	}
 	
@@ -80,11 +81,12 @@ public class ad_billing : MonoBehaviour {
     }
     
     public void purchase_consumable( string SKU ) {
-        // we can only purchase once, so consume before possible re-buy
+        // we can only purchase once, so consume before possible re-buy; the purchase waits for the consume's answer
        	if (AndroidInAppPurchaseManager.instance.inventory.IsProductPurchased(SKU)) {
+			purchase_after_consume = SKU;
 			consume(SKU);
 		}
-		AndroidInAppPurchaseManager.instance.purchase( SKU );
+		else AndroidInAppPurchaseManager.instance.purchase( SKU );
 	}
     
     public void consume( string SKU ) {
@@ -127,6 +129,11 @@ public class ad_billing : MonoBehaviour {
             BroadcastMessage( "consume_failed" );
         }
         Debug.Log("Cousume Responce: " + result.response.ToString() + " " + result.message);
+        if (purchase_after_consume != null) {
+            string SKU = purchase_after_consume;
+            purchase_after_consume = null;
+            AndroidInAppPurchaseManager.instance.purchase( SKU );
+        }
 	}
 	
 	private void OnBillingConnected (CEvent e) {

@@ -205,6 +205,7 @@ public class btn_menu : MonoBehaviour {
                case 201:
                   if (_gamedata.current_level!=0 && _gamedata.playing) {
                      _gamedata.current_level=0;
+                     _gamedata.current_schema=0;
                      _gamedata.playing = false;                  
                      _gamedata.set_menu_page(2);
                   }

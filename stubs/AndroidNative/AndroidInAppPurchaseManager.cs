@@ -1,6 +1,7 @@
 // Stand-in for the Android plugin's billing service: a device's service, not rebuilt, and no real
 // store. It answers each call on a later frame, as the service does, and answers unpaid: a
-// purchase fails as cancelled unless a test's own call to approve() allowed that SKU.
+// purchase fails as cancelled unless a test's own call to approve() allowed that SKU, and as
+// already owned while the SKU is owned. A consume takes the SKU out of the inventory when answered.
 using System.Collections.Generic;
 using UnityEngine;
 using UnionAssets.FLE;
@@ -31,6 +32,7 @@ public class AndroidInventory {
 public class AndroidInAppPurchaseManager : EventDispatcher {
 	private const int response_ok = 0;
 	private const int response_user_cancelled = 1;
+	private const int response_item_already_owned = 7;
 	private const int response_item_not_owned = 8;
 
 	private static AndroidInAppPurchaseManager _instance;
@@ -61,8 +63,8 @@ public class AndroidInAppPurchaseManager : EventDispatcher {
 	}
 
 	public void purchase(string SKU) {
-		if (!approved.Contains(SKU)) {
-			answer("on_product_purchased", false, response_user_cancelled, null);
+		if (!approved.Contains(SKU) || inventory.IsProductPurchased(SKU)) {
+			answer("on_product_purchased", false, approved.Contains(SKU) ? response_item_already_owned : response_user_cancelled, null);
 			return;
 		}
 		var p = new GooglePurchaseTemplate { SKU = SKU };
@@ -72,12 +74,11 @@ public class AndroidInAppPurchaseManager : EventDispatcher {
 
 	public void consume(string SKU) {
 		var p = inventory.purchases.Find(x => x.SKU == SKU);
-		inventory.purchases.Remove(p);
 		answer("on_product_consumed", p != null, p != null ? response_ok : response_item_not_owned, p);
 	}
 
 	private void answer(string name, bool success, int response, GooglePurchaseTemplate p) {
-		string message = success ? "OK" : response == response_user_cancelled ? "User cancelled" : "Item not owned";
+		string message = success ? "OK" : response == response_user_cancelled ? "User cancelled" : response == response_item_already_owned ? "Item already owned" : "Item not owned";
 		answers.Add((Time.frameCount, name, new BillingResult { isSuccess = success, response = response, message = message, purchase = p }));
 	}
 
@@ -85,6 +86,9 @@ public class AndroidInAppPurchaseManager : EventDispatcher {
 	void Update() {
 		var now = answers.FindAll(a => a.frame < Time.frameCount);
 		answers.RemoveAll(a => a.frame < Time.frameCount);
-		foreach (var a in now) dispatch(a.name, a.result);
+		foreach (var a in now) {
+			if (a.name == "on_product_consumed") inventory.purchases.Remove(a.result.purchase);
+			dispatch(a.name, a.result);
+		}
 	}
 }
