@@ -29,16 +29,16 @@ public class big_button : MonoBehaviour {
 		
 		if( _input.get_click(0) ) 	{
 			Vector2 pos = _input.get_click_pos();
-			Vector3 scr = Camera.main.ScreenToWorldPoint( new Vector3(pos.x, pos.y  ,0));
-			scr.x -= transform.position.x;
-			scr.y -= transform.position.y;
+			Vector3 offset = Camera.main.ScreenToWorldPoint( new Vector3(pos.x, pos.y  ,0));
+			offset.x -= transform.position.x;
+			offset.y -= transform.position.y;
 			// Act only when nothing else is pressed, options are closed and enter_time has run
 			// out.
 			if( _gamedata.big_press_over == -1 && _gamedata.press_over == -1 && !_gamedata.options_on
                && _gamedata.enter_time <= 0 ) { // if pressed select
 				// Hit test against the button's quad, half its scale each way from its centre.
-				if( Mathf.Abs(scr.x) < transform.localScale.x/2 ) {
-					if( Mathf.Abs(scr.y) < transform.localScale.y/2 ) {
+				if( Mathf.Abs(offset.x) < transform.localScale.x/2 ) {
+					if( Mathf.Abs(offset.y) < transform.localScale.y/2 ) {
 						// testing pos
                         switch( function ) {
                             case 0:

@@ -111,15 +111,15 @@ public class btn_menu : MonoBehaviour {
 
          // The hit test treats localScale as the button's width and height in world units around
          // its position.
-         Vector3 plahp = Camera.main.ScreenToWorldPoint ( new Vector3(pos.x,pos.y,0) );
-         plahp.x -= transform.position.x;
-         plahp.y -= transform.position.y;
+         Vector3 offset = Camera.main.ScreenToWorldPoint ( new Vector3(pos.x,pos.y,0) );
+         offset.x -= transform.position.x;
+         offset.y -= transform.position.y;
 
          // menu_pressed is set below after any hit. It stops one click from triggering several
          // menu buttons. enter_time above zero blocks all menu input.
          if (!_gamedata.menu_pressed && _gamedata.enter_time<=0.0f) {
 
-            if ( Mathf.Abs(plahp.x) < transform.localScale.x/2 && Mathf.Abs(plahp.y) < transform.localScale.y/2 ) {
+            if ( Mathf.Abs(offset.x) < transform.localScale.x/2 && Mathf.Abs(offset.y) < transform.localScale.y/2 ) {
 
                switch (function) {
    

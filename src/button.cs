@@ -50,15 +50,15 @@ public class button : MonoBehaviour {
 	   if ( _input.get_click(0) ) {
          Vector2 pos = _input.get_click_pos();
 
-         Vector3 plahp = Camera.main.ScreenToWorldPoint ( new Vector3(pos.x,pos.y,0) );
-         plahp.x -= transform.position.x;
-         plahp.y -= transform.position.y;
+         Vector3 offset = Camera.main.ScreenToWorldPoint ( new Vector3(pos.x,pos.y,0) );
+         offset.x -= transform.position.x;
+         offset.y -= transform.position.y;
 
          // press_over stays at this digit until release resets it to -1. So only the first frame
          // of a hold acts. Input is also blocked while options are open.
          if ( _gamedata.press_over==-1 && _gamedata.big_press_over==-1 && _gamedata.options_on == false && _gamedata.enter_time <= 0.0f) {
 
-            if ( Mathf.Abs(plahp.x) < transform.localScale.x/2f && Mathf.Abs(plahp.y) < transform.localScale.y/2f ) {
+            if ( Mathf.Abs(offset.x) < transform.localScale.x/2f && Mathf.Abs(offset.y) < transform.localScale.y/2f ) {
 
                if ( _gamedata.selected_cell != -1 ) {
                   if ( _gamedata.focus_mode ) {
@@ -116,10 +116,10 @@ public class button : MonoBehaviour {
 			         _gamedata.current_cells[_gamedata.selected_cell].bits=
 			         (byte)(_gamedata.current_cells[_gamedata.selected_cell].bits & ~0x08);	  
 
-                     int plahplah = _gamedata.schemi[_gamedata.current_level*16+_gamedata.current_schema].numeri[_gamedata.selected_cell];
+                     int solution = _gamedata.schemi[_gamedata.current_level*16+_gamedata.current_schema].numeri[_gamedata.selected_cell];
 
 
-                     if ( _gamedata.current_cells[_gamedata.selected_cell].number!=(plahplah) )
+                     if ( _gamedata.current_cells[_gamedata.selected_cell].number!=solution )
 				      _gamedata.current_cells[_gamedata.selected_cell].bits=
 				         (byte)(_gamedata.current_cells[_gamedata.selected_cell].bits | 0x04);
 			         else 

@@ -45,16 +45,16 @@ public class cell : MonoBehaviour {
 		if ( _input.get_click(0) && _gamedata.press_over==-1 && _gamedata.big_press_over==-1 && _gamedata.options_on == false && _gamedata.enter_time <= 0.0f && (cd.bits & 1) == 0 && !_gamedata.instructions) {
 			Vector2 pos = _input.get_click_pos();
 
-			Vector3 plahp = Camera.main.ScreenToWorldPoint ( new Vector3(pos.x,pos.y,0) );
-			plahp.x -= transform.position.x;
-			plahp.y -= transform.position.y;
+			Vector3 offset = Camera.main.ScreenToWorldPoint ( new Vector3(pos.x,pos.y,0) );
+			offset.x -= transform.position.x;
+			offset.y -= transform.position.y;
 
-			if ( Mathf.Abs(plahp.x) < transform.lossyScale.x/2f && Mathf.Abs(plahp.y) < transform.lossyScale.y/2f ) {
+			if ( Mathf.Abs(offset.x) < transform.lossyScale.x/2f && Mathf.Abs(offset.y) < transform.lossyScale.y/2f ) {
 				_gamedata.selected_cell = index;
 				_gamedata._sel_cell = this;
 				if (_gamedata.focus_mode) {
 					// Quarters: 0 top-left, 1 top-right, 2 bottom-left, 3 bottom-right.
-					_gamedata.selected_sub_cell = ((plahp.y < 0) ? 2 : 0) + ((plahp.x > 0) ? 1 : 0);
+					_gamedata.selected_sub_cell = ((offset.y < 0) ? 2 : 0) + ((offset.x > 0) ? 1 : 0);
 				}
 			}
 		}
