@@ -306,11 +306,11 @@ public class btn_menu : MonoBehaviour {
                case 10:
                   if (_gamedata.options_on==false) {
                      _gamedata.options_on=true;
-                     ((Transform)transform.parent).transform.FindChild("options_menu").gameObject.SetActive(true);
+                     transform.parent.FindChild("options_menu").gameObject.SetActive(true);
                   }
                   else {
                      _gamedata.options_on=false;
-                     ((Transform)transform.parent).transform.FindChild("options_menu").gameObject.SetActive(false);
+                     transform.parent.FindChild("options_menu").gameObject.SetActive(false);
                   }
                   break;
 

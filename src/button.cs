@@ -73,7 +73,7 @@ public class button : MonoBehaviour {
                         }
                         _gamedata.current_cells[_gamedata.selected_cell].number=0;
 			            _gamedata.current_cells[_gamedata.selected_cell].bits=
-			               (byte)(_gamedata.current_cells[_gamedata.selected_cell].bits | 0x08);			         
+			               _gamedata.current_cells[_gamedata.selected_cell].bits | 0x08;			         
                         _gamedata.current_cells[_gamedata.selected_cell].notes[_gamedata.selected_sub_cell]=(byte)(function+1);
 
                         bool there_is_a_number = false;
@@ -104,7 +104,7 @@ public class button : MonoBehaviour {
 		                   }
 		                }
 		                if (there_is_a_number) {
-		                   ((Transform)_gamedata._game).gameObject.GetComponent<game>().focus_off();
+		                   _gamedata._game.gameObject.GetComponent<game>().focus_off();
 		                }
 		            }
                   }
@@ -114,17 +114,17 @@ public class button : MonoBehaviour {
                      // 0x04 marks a wrong entry.
                      _gamedata.current_cells[_gamedata.selected_cell].number=(byte)(function+1);
 			         _gamedata.current_cells[_gamedata.selected_cell].bits=
-			         (byte)(_gamedata.current_cells[_gamedata.selected_cell].bits & ~0x08);	  
+			         _gamedata.current_cells[_gamedata.selected_cell].bits & ~0x08;	  
 
                      int solution = _gamedata.schemi[_gamedata.current_level*16+_gamedata.current_schema].numeri[_gamedata.selected_cell];
 
 
                      if ( _gamedata.current_cells[_gamedata.selected_cell].number!=solution )
 				      _gamedata.current_cells[_gamedata.selected_cell].bits=
-				         (byte)(_gamedata.current_cells[_gamedata.selected_cell].bits | 0x04);
+				         _gamedata.current_cells[_gamedata.selected_cell].bits | 0x04;
 			         else 
 				      _gamedata.current_cells[_gamedata.selected_cell].bits=
-				         (byte)(_gamedata.current_cells[_gamedata.selected_cell].bits & ~0x04);
+				         _gamedata.current_cells[_gamedata.selected_cell].bits & ~0x04;
 
 			         _gamedata.check_solved();
 			      }

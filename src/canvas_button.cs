@@ -93,7 +93,7 @@ public class canvas_button : MonoBehaviour {
          {
              bool ff = false;
              Vector2 pos2 = input_class.get_click_pos();
-             RectTransform RectT = GetComponent<RectTransform>() as RectTransform;
+             RectTransform RectT = GetComponent<RectTransform>();
              if(RectTransformUtility.RectangleContainsScreenPoint(RectT, pos2, camera))
                 ff = true;
              if(ff == true)
@@ -116,7 +116,7 @@ public class canvas_button : MonoBehaviour {
  			{
  				start_inside = false;
                 Vector2 pos2 = input_class.get_click_pos();
-                RectTransform RectT = GetComponent<RectTransform>() as RectTransform;
+                RectTransform RectT = GetComponent<RectTransform>();
                 if(RectTransformUtility.RectangleContainsScreenPoint(RectT, pos2, camera))
                 	start_inside = true;
             }
@@ -131,7 +131,7 @@ public class canvas_button : MonoBehaviour {
             if (pressed == true)
 			{
 				Vector2 pos2 = input_class.get_click_pos();
-				RectTransform RectT = GetComponent<RectTransform>() as RectTransform;
+				RectTransform RectT = GetComponent<RectTransform>();
 				if(RectTransformUtility.RectangleContainsScreenPoint(RectT, pos2, camera) && start_inside)
 						call_function();
             }
@@ -175,7 +175,7 @@ public class canvas_button : MonoBehaviour {
     void check_button()
     {
         Vector2 pos2 = input_class.get_click_pos();
-        RectTransform RectT = GetComponent<RectTransform>() as RectTransform;
+        RectTransform RectT = GetComponent<RectTransform>();
         if(RectTransformUtility.RectangleContainsScreenPoint(RectT, pos2, camera))
             call_function();
     }
