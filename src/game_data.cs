@@ -279,23 +279,21 @@ public class game_data {
 		object objFile =  Resources.Load("language_pack");
 		if (objFile != null) {
 			var ss = objFile.ToString();
-			ArrayList myList = new ArrayList();
-			myList = (ArrayList)MiniJSON.jsonDecode(ss);
+			ArrayList myList = (ArrayList)MiniJSON.jsonDecode(ss);
 			// The first item holds the entry count; entries start at item 6 with six fields each,
 			// so entry 2 uses items 18 to 23.
-			int b = int.Parse(myList[0].ToString());
+			int count = int.Parse(myList[0].ToString());
 
-			int a = 6;
-			int a00 = a;
-			int o = 0;
-			strings = new locale_string[b];
-			for (int i = 0; i < b; i++) {
-				string[] ss00 = {"a", "b", "c", "d", "e", "f", "g", "h", "i"};
-				for (int j = 0; j < a; j++) {
-					ss00[j] = myList[a00 + (i * a) + j].ToString();
+			int fields = 6;
+			int first = fields;
+			strings = new locale_string[count];
+			for (int i = 0; i < count; i++) {
+				string[] entry = {"a", "b", "c", "d", "e", "f", "g", "h", "i"};
+				for (int j = 0; j < fields; j++) {
+					entry[j] = myList[first + (i * fields) + j].ToString();
 				}
-				strings[o] = new locale_string();
-				strings[o++]._locale_string(ss00[0], ss00[1], ss00[2], ss00[3], ss00[4], ss00[5]);
+				strings[i] = new locale_string();
+				strings[i]._locale_string(entry[0], entry[1], entry[2], entry[3], entry[4], entry[5]);
 			}
 		} else {
 			Debug.Log ("missing language_pack !!");
@@ -462,19 +460,19 @@ public class game_data {
 		}
 	}
 	public void check_solved() {
-		bool bb;
+		bool mismatch;
 		int m;
-		bb = false;
+		mismatch = false;
 		for (int i = 0; i < 108; i++) {
 			m = schemi[current_level*16 + current_schema].numeri[i];
 			// Given clues are stored above 100 and never compared, so only cells the player fills
 			// decide the result.
 			if ((m < 100) && (current_cells[i].number != m)) {
-				bb = true;
+				mismatch = true;
 				break;
 			}
 		}
-		if (bb == false) {
+		if (mismatch == false) {
 			solved = true;
 			selected_cell = -1;
 			game_victory_on();
@@ -537,9 +535,6 @@ public class game_data {
 
 	public void load() {
 		string nms, nts, bts;
-		nms = string.Empty;
-		nts = string.Empty;
-		bts = string.Empty;
 		nms = PlayerPrefs.GetString("nms");
 		nts = PlayerPrefs.GetString("nts");
 		bts = PlayerPrefs.GetString("bts");
@@ -684,13 +679,13 @@ public class game_data {
 			return;
 		}
 		if (ss.Length > 0) {
-			string[] ss0;
-			ss0 = ss.Split("\n"[0]);
+			string[] lines;
+			lines = ss.Split("\n"[0]);
 
 
-			int a00 = 0;
-			for (int i = 0; i < ss0.Length; i++) {
-				string s = ss0[i];
+			int row = 0;
+			for (int i = 0; i < lines.Length; i++) {
+				string s = lines[i];
 				s = s.Replace("\n", string.Empty);
 				s = s.Replace("\r", string.Empty);
 
@@ -698,8 +693,8 @@ public class game_data {
 				if ((s.Contains("Schema")) || (s.Contains("schema"))) {
 					continue;
 				}
-				byte[] b = new byte[90];
-				int a = 0;
+				byte[] values = new byte[90];
+				int count = 0;
 				for (int j = 0; j < s.Length; j++) {
 					// An x or X at the start of a field is skipped along with the next character
 					// and produces no value.
@@ -708,7 +703,7 @@ public class game_data {
 						continue;
 					}
 					// Starting with "0" makes an empty field parse as 0 and leaves "012" as 12.
-					var f = "0";
+					var field = "0";
 					for (; j < s.Length; j++) {
 						if (s[j] == '\n') 
 							break;
@@ -724,23 +719,23 @@ public class game_data {
 						if (s[j] == ',') 
 							break;
 
-						f += s[j].ToString();
+						field += s[j].ToString();
 					}
-					b[a++] = byte.Parse(f);
+					values[count++] = byte.Parse(field);
 				}
-				var ab = string.Empty;
-				for (int j = 0; j < a; j++) {
-					ab += "[" + b[j].ToString() + "] ";
+				var logged = string.Empty;
+				for (int j = 0; j < count; j++) {
+					logged += "[" + values[j].ToString() + "] ";
 				}
 
-				for (int j = 0; j < a; j++) {
+				for (int j = 0; j < count; j++) {
 					// Value j of data line r goes to page j / 6, cell r * 6 + j % 6; the ninth
 					// value (j = 8) on the third data line lands on page 1, cell 14.
-					int p = (j % 6) + a00 * 6;
-					istruzioni[j / 6].numeri[p] = b[j];
+					int p = (j % 6) + row * 6;
+					istruzioni[j / 6].numeri[p] = values[j];
 				}
-				Debug.Log ("numbers : " + ab);
-				a00++;
+				Debug.Log ("numbers : " + logged);
+				row++;
 			}
 		}
 	}
