@@ -67,8 +67,8 @@ public class canvas_button : MonoBehaviour {
         {
             // feedback runs from 1 to 0 in 1/8 s. The scale dips by up to 20% at the midpoint.
             // Example: feedback 0.5 gives a factor of 0.8.
-            float feeda = 1.0f - Mathf.Sin(feedback * 3.14f) * 0.2f;
-            transform.localScale = new Vector3(scale.x * feeda, scale.y * feeda, scale.z);
+            float factor = 1.0f - Mathf.Sin(feedback * 3.14f) * 0.2f;
+            transform.localScale = new Vector3(scale.x * factor, scale.y * factor, scale.z);
         
             if(feedback > 0.0f)
             {
@@ -91,12 +91,12 @@ public class canvas_button : MonoBehaviour {
          // se ci passa sopra manda il messaggio    
          if(signal_button_over == true)
          {
-             bool ff = false;
+             bool over = false;
              Vector2 pos2 = input_class.get_click_pos();
              RectTransform RectT = GetComponent<RectTransform>();
              if(RectTransformUtility.RectangleContainsScreenPoint(RectT, pos2, camera))
-                ff = true;
-             if(ff == true)
+                over = true;
+             if(over == true)
              {
                  if(receivers != null)
                  {
@@ -146,16 +146,16 @@ public class canvas_button : MonoBehaviour {
     void call_function()
     {
         selected = true;
-        int [] data1 = new int[4];
-        data1[0] = function_id;
-        data1[1] = data; 
+        int [] payload = new int[4];
+        payload[0] = function_id;
+        payload[1] = data; 
 
         if(receiver != null)
         {
             if(wrong == true)     
-                receiver.gameObject.SendMessage("button_click_wrong", data1);
+                receiver.gameObject.SendMessage("button_click_wrong", payload);
             else
-                receiver.gameObject.SendMessage("button_click", data1);
+                receiver.gameObject.SendMessage("button_click", payload);
         }
         // reset() zeroes feedback and re-arms the button. feedback is set to 1 afterwards so the
         // press animation still plays.

@@ -243,8 +243,8 @@ public class game_data {
 			var p = this.menu.FindChild("instructions");
 			p.FindChild("tap_box").gameObject.SetActive(false);
 			// Instruction page 0 reads "str_i_page1"; only that page shows the tap hint.
-			var stt = "str_i_page" + (instructions_page + 1).ToString();
-			p.FindChild("text_box").FindChild("text").gameObject.GetComponent<TextMesh>().text = get_string(stt);
+			var page_key = "str_i_page" + (instructions_page + 1).ToString();
+			p.FindChild("text_box").FindChild("text").gameObject.GetComponent<TextMesh>().text = get_string(page_key);
 			p.FindChild("tap_box").FindChild("text").gameObject.GetComponent<TextMesh>().text = get_string("str_i_tap");
 
 			switch (instructions_page) {

@@ -12,8 +12,7 @@ public class localized_text : MonoBehaviour {
 		
 		if (_t != null){
 			// The text set in the editor is the lookup key; it is replaced once, at Start.
-			string temps = _gamedata.get_string(_t.text);
-			_t.text = temps;
+			_t.text = _gamedata.get_string(_t.text);
 		}
 		
 	}
