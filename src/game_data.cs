@@ -495,7 +495,7 @@ public class game_data {
 		n = string.Empty;
 		switch (nl) {
 		case 0:
-			// Level 1 schema 0 loads the resource "m_1".
+			// Level 0 schema 0 loads the resource "e_1".
 			n = "e_" + (ns + 1).ToString();
 			break;
 		case 1:
@@ -508,8 +508,6 @@ public class game_data {
 		var objFile = Resources.Load(n) as TextAsset;
 		// A missing asset leaves the cells and stored numbers as they were.
 		if (objFile == null) {
-			// A value above 100 marks a given clue whose digit is the value minus 100, so 105
-			// starts as a fixed 5; any other value starts the cell empty.
 			Debug.Log("problem with asset " + n);
 			return;
 		}
@@ -519,6 +517,8 @@ public class game_data {
 		for (int i = 0; i < 108; i++) {
 			schemi[ nl * 16 + ns].numeri[i] = a[i];
 		}
+		// A value above 100 marks a given clue whose digit is the value minus 100, so 105
+		// starts as a fixed 5; any other value starts the cell empty.
 		for (int i = 0; i < 108; i++) {
 			int m = schemi[ nl * 16 + ns].numeri[i];
 			current_cells[i].number = (m > 100) ? (byte)(m - 100) : (byte)(0);
